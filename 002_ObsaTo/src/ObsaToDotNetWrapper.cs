@@ -63,6 +63,26 @@ namespace ObsaTo {
     }
 
     /// <summary>
+    /// Opens the board and keeps its type, link, number and the handle that the library returns,
+    /// which every later call passes.
+    /// </summary>
+    public CVErrorCodes Init(CVBoardTypes BdType, short Link, short BdNum) {
+      int handle = -1;
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_Init((int)BdType, Link, BdNum, ref handle);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      m_board_type = BdType;
+      m_link = Link;
+      m_bd_num = BdNum;
+      m_handle = handle;
+      return m_last_error_code;
+    }
+
+    /// <summary>
     /// Calling it more than once is harmless: with no open handle it only records success and
     /// returns.
     /// </summary>
@@ -150,6 +170,92 @@ namespace ObsaTo {
     /// </summary>
     public CVErrorCodes IRQWait(UInt32 Address, UInt32 Mask, UInt32 Timeout) {
       m_last_error_code = (CVErrorCodes)Module.CAENVME_IRQWait(m_handle, Mask, Timeout);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      return m_last_error_code;
+    }
+
+    public CVErrorCodes GetPulserConf(CVPulserSelect PulSel, ref Byte Period, ref Byte Width, ref CVTimeUnits Unit, ref Byte PulseNo, ref CVIOSources Start, ref CVIOSources Reset) {
+      int unit = 0, start = 0, reset = 0;
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_GetPulserConf(m_handle, (int)PulSel, ref Period, ref Width, ref unit, ref PulseNo, ref start, ref reset);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      Unit = (CVTimeUnits)unit;
+      Start = (CVIOSources)start;
+      Reset = (CVIOSources)reset;
+      return m_last_error_code;
+    }
+
+    /// <summary>
+    /// AutoReset comes back as the 16-bit flag that SetScalerConf sends: any value but 0 is true.
+    /// </summary>
+    public CVErrorCodes GetScalerConf(ref Int16 Limit, ref bool AutoReset, ref CVIOSources Hit, ref CVIOSources Gate, ref CVIOSources Reset) {
+      Int16 auto_reset = 0;
+      int hit = 0, gate = 0, reset = 0;
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_GetScalerConf(m_handle, ref Limit, ref auto_reset, ref hit, ref gate, ref reset);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      AutoReset = (auto_reset != 0);
+      Hit = (CVIOSources)hit;
+      Gate = (CVIOSources)gate;
+      Reset = (CVIOSources)reset;
+      return m_last_error_code;
+    }
+
+    public CVErrorCodes GetOutputConf(CVOutputSelect OutSel, ref CVIOPolarity OutPol, ref CVLEDPolarity LEDPol, ref CVIOSources Source) {
+      int out_pol = 0, led_pol = 0, source = 0;
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_GetOutputConf(m_handle, (int)OutSel, ref out_pol, ref led_pol, ref source);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      OutPol = (CVIOPolarity)out_pol;
+      LEDPol = (CVLEDPolarity)led_pol;
+      Source = (CVIOSources)source;
+      return m_last_error_code;
+    }
+
+    public CVErrorCodes GetInputConf(CVInputSelect InSel, ref CVIOPolarity InPol, ref CVLEDPolarity LEDPol) {
+      int in_pol = 0, led_pol = 0;
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_GetInputConf(m_handle, (int)InSel, ref in_pol, ref led_pol);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      InPol = (CVIOPolarity)in_pol;
+      LEDPol = (CVLEDPolarity)led_pol;
+      return m_last_error_code;
+    }
+
+    public CVErrorCodes ReadRegister(CVRegisters Reg, ref UInt32 Data) {
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_ReadRegister(m_handle, (int)Reg, ref Data);
+
+      if (m_last_error_code != CVErrorCodes.cvSuccess) {
+        throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,
+            LastErrorString);
+      }
+
+      return m_last_error_code;
+    }
+
+    public CVErrorCodes ReadDisplay(ref CVDisplay Value) {
+      m_last_error_code = (CVErrorCodes)Module.CAENVME_ReadDisplay(m_handle, ref Value);
 
       if (m_last_error_code != CVErrorCodes.cvSuccess) {
         throw new ObsaTo.Exception.ObsaToDotNetWrapperException(m_last_error_code,

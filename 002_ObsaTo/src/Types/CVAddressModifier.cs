@@ -1,7 +1,7 @@
 namespace ObsaTo.Types {
     /// <summary>
-    /// Cast to int when handed to native calls, so each member's position is the value the library
-    /// receives.
+    /// Cast to int when handed to native calls, so each member's value is the one the library
+    /// receives; the first six take their position.
     /// </summary>
     public enum CVAddressModifier {
       cvA16_S,
@@ -9,6 +9,9 @@ namespace ObsaTo.Types {
       cvA32_S_BLT,
       cvA32_USER_MBLT,
       cvA32_S_MBLT,
-      cvA64
+      cvA64,
+      cvA16_U = 0x29,
+      cvA24_U_DATA = 0x39,
+      cvA32_U_DATA = 0x09
   };
 }
