@@ -672,10 +672,10 @@ namespace VelteNia
                 Globals.LibWrapper.LastError == CVErrorCodes.cvSuccess
                     ?
                         Globals.StsIcons[
-                            (int) UpdateStatusRequestEventArgs.StatusIcons.OK]
+                            (int) Globals.StsIconsEnum.OK]
                     :
                         Globals.StsIcons[
-                            (int) UpdateStatusRequestEventArgs.StatusIcons.KO];
+                            (int) Globals.StsIconsEnum.ERROR];
 
             m_statusBar.Panels[(int) StsPanels.LAST_ERROR].Text =
                 Globals.LibWrapper.LastErrorString;

@@ -576,6 +576,7 @@ namespace VelteNia
 				// first read failed. Until then the guarded handlers ignore the SelectedIndex
 				// changes the constructor makes.
 				m_loaded = true;
+				EnableStartStopControls();
 			}
 		}
 
@@ -587,7 +588,7 @@ namespace VelteNia
             // The panel index comes from StsPanels and must follow the order of the AddRange call
             // in InitializeComponent.
             m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Icon = (Globals.LibWrapper.LastError == ObsaTo.Types.CVErrorCodes.cvSuccess)
-                ? Globals.StsIcons[(int)Globals.StsIcon.OK] : Globals.StsIcons[(int)Globals.StsIcon.Error];
+                ? Globals.StsIcons[(int)Globals.StsIconsEnum.OK] : Globals.StsIcons[(int)Globals.StsIconsEnum.ERROR];
 			m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Text = Globals.LibWrapper.LastErrorString;
 			OnUpdateStatusBarRequest(new UpdateStatusRequestEventArgs(UpdateStatusRequestEventArgs.RequestType.LAST_ERROR));
 		}
