@@ -464,9 +464,8 @@ namespace VelteNia
 
           case ObsaTo.Types.CVInputSelect.cvInput1:
           {
-            // Input 1 is bit 1 and the masked value is not shifted down, so a register value of
-            // 0x3 shows "2" here, not "1".
-            m_read_value_textBox.Text = String.Format("{0}",(read_value & 0x2));            
+            // Input 1 is bit 1, shifted down so that it shows as 0 or 1 like input 0.
+            m_read_value_textBox.Text = String.Format("{0}",((read_value >> 1) & 0x1));            
             break;
           }
 
