@@ -31,6 +31,13 @@ namespace ObsaTo {
       public CVDisplay display;
       public int arbiter, requester, release, bus_req_level, timeout;
       public bool fifo_mode;
+
+      /// <summary>
+      /// The location monitor starts on A32 user data, a modifier that it can be set to.
+      /// </summary>
+      public Board() {
+        registers[(int)CVRegisters.cvLMC] = (uint)CVAddressModifier.cvA32_U_DATA;
+      }
     }
 
     private const int SUCCESS = (int)CVErrorCodes.cvSuccess;

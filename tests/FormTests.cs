@@ -337,6 +337,10 @@ namespace VelteNia.Tests
         [Fact]
         public void P6_LocationMonitorShowsAndAppliesTheLmcRegister()
         {
+            // At power-on the board holds a modifier that the dialog offers, so Apply has one.
+            FromMainWindow("Location monitor...", dialog =>
+                Assert.Equal(CVAddressModifier.cvA32_U_DATA, Get<ComboBox>(dialog, "m_address_mode_comboBox").SelectedItem));
+            Globals.LibWrapper.Init(Globals.LibWrapper.BoardType, Globals.LibWrapper.Link, Globals.LibWrapper.BoardNumber);
             Globals.LibWrapper.SetLocationMonitor(0x1000, CVAddressModifier.cvA16_U, true, false, true);
             FromMainWindow("Location monitor...", dialog =>
             {

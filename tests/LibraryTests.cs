@@ -189,7 +189,7 @@ namespace VelteNia.Tests
             m_wrapper.WriteRegister(CVRegisters.cvLMC, 0x1FF);
             m_wrapper.SystemReset();
             m_wrapper.ReadRegister(CVRegisters.cvLMC, ref data);
-            Assert.Equal(0u, data);
+            Assert.Equal((uint)CVAddressModifier.cvA32_U_DATA, data);
         }
 
         [Fact]
