@@ -28,11 +28,14 @@ namespace ObsaTo {
     }
 
     /// <summary>
-    /// Finalizer closes the board if the caller never called End; a failing close throws here on
-    /// the finalizer thread.
+    /// Finalizer closes the board if the caller never called End; a failing close is caught here,
+    /// since an exception on the finalizer thread would end the whole process.
     /// </summary>
     ~ObsaToDotNetWrapper() {
-      End();
+      try {
+        End();
+      } catch (ObsaTo.Exception.ObsaToDotNetWrapperException) {
+      }
     }
 
     #region "usefull properties"
