@@ -659,7 +659,8 @@ namespace VelteNia
 				ObsaTo.Types.CVIOPolarity polarity=ObsaTo.Types.CVIOPolarity.cvDirect;
 				ObsaTo.Types.CVIOSources output_source=ObsaTo.Types.CVIOSources.cvInput0;
 				// The current polarity and LED polarity are read first and written back unchanged,
-				// so only the output source changes to cvPulserA.
+				// so only the output source changes to cvPulserA. That is the one pulser value
+				// (cvMiscSignals): outputs 0 and 1 follow pulser A, outputs 2 and 3 pulser B.
 				Globals.LibWrapper.GetOutputConf(((OutputSelect)(m_output_comboBox.SelectedItem)).m_output_select, ref polarity, ref led_polarity, ref output_source);
 				Globals.LibWrapper.SetOutputConf(((OutputSelect)(m_output_comboBox.SelectedItem)).m_output_select, polarity, led_polarity, ObsaTo.Types.CVIOSources.cvPulserA);
 			}
