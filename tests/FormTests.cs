@@ -112,8 +112,8 @@ namespace VelteNia.Tests
             Assert.True(Globals.LibWrapper.Handle >= 0);
             StatusBar bar = Get<StatusBar>(main, "m_statusBar");
             Assert.Equal("success in operation", bar.Panels[2].Text);
-            Assert.Same(Globals.StsIcons[0], bar.Panels[2].Icon);
-            Assert.Same(Globals.StsIcons[3], bar.Panels[1].Icon);
+            Assert.Same(Globals.StsIcons[(int)Globals.StsIconsEnum.OK], bar.Panels[2].Icon);
+            Assert.Same(Globals.StsIcons[(int)Globals.StsIconsEnum.COMUNICATION_OFF], bar.Panels[1].Icon);
 
             var opened = MenuItems(main).Select(item =>
             {
@@ -156,14 +156,14 @@ namespace VelteNia.Tests
                 Globals.LibWrapper.WriteRegister(CVRegisters.cvScaler1, 7);
                 WaitFor(() => Get<TextBox>(dialog, "m_read_value_textBox").Text == "7");
                 Click(dialog, "m_read_loop_stop_button");
-                WaitFor(() => bar.Panels[1].Icon == Globals.StsIcons[3]);
+                WaitFor(() => bar.Panels[1].Icon == Globals.StsIcons[(int)Globals.StsIconsEnum.COMUNICATION_OFF]);
                 loop_text = bar.Panels[2].Text;
             }, out modal);
             Assert.Equal("invalid param in function call", error_text);
-            Assert.Same(Globals.StsIcons[1], error_icon);
-            Assert.Same(Globals.StsIcons[2], comm_icon);
+            Assert.Same(Globals.StsIcons[(int)Globals.StsIconsEnum.ERROR], error_icon);
+            Assert.Same(Globals.StsIcons[(int)Globals.StsIconsEnum.COMUNICATION_ON], comm_icon);
             Assert.Equal("success in operation", loop_text);
-            Assert.Same(Globals.StsIcons[0], bar.Panels[2].Icon);
+            Assert.Same(Globals.StsIcons[(int)Globals.StsIconsEnum.OK], bar.Panels[2].Icon);
             main.Close();
         }
         [Fact]

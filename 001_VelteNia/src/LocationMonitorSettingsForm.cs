@@ -56,12 +56,12 @@ namespace VelteNia
 
         private void UpdateStatusBarLastError()
         {
-            // Icon 0 is shown only when the last library call returned cvSuccess, icon 1 for any
-            // error.
+            // The OK icon is shown only when the last library call returned cvSuccess, the ERROR icon
+            // for any error.
             m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Icon = (
                 (Globals.LibWrapper.LastError == CVErrorCodes.cvSuccess)
-                ? Globals.StsIcons[0]   // green
-                : Globals.StsIcons[1]); // red
+                ? Globals.StsIcons[(int)Globals.StsIconsEnum.OK]
+                : Globals.StsIcons[(int)Globals.StsIconsEnum.ERROR]);
 
             m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Text = Globals.LibWrapper.LastErrorString;
             OnUpdateStatusBarRequest(new UpdateStatusRequestEventArgs(UpdateStatusRequestEventArgs.RequestType.LAST_ERROR));

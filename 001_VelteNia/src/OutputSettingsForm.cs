@@ -520,9 +520,9 @@ namespace VelteNia
 
 		private void UpdateStatusBarLastError()
 		{
-			// StsIcons[0] marks success and StsIcons[1] marks any other code.
+			// The OK icon marks success and the ERROR icon marks any other code.
 			m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Icon = (Globals.LibWrapper.LastError == ObsaTo.Types.CVErrorCodes.cvSuccess)? 
-				Globals.StsIcons[0] : Globals.StsIcons[1];
+				Globals.StsIcons[(int)Globals.StsIconsEnum.OK] : Globals.StsIcons[(int)Globals.StsIconsEnum.ERROR];
 			m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Text = Globals.LibWrapper.LastErrorString;
 			// Lets the owner refresh its own status after this dialog has touched the library.
 			OnUpdateStatusBarRequest(new UpdateStatusRequestEventArgs(UpdateStatusRequestEventArgs.RequestType.LAST_ERROR));

@@ -531,13 +531,13 @@ namespace VelteNia
         }
 
         /// <summary>
-        /// Icon 0 means the last call succeeded and icon 1 means it failed.
+        /// The OK icon means the last call succeeded and the ERROR icon means it failed.
         /// </summary>
         private void UpdateStatusBarLastError()
         {
             // Update the status bar on the LAST_ERROR panel
             m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Icon = (Globals.LibWrapper.LastError == 
-                CVErrorCodes.cvSuccess) ? Globals.StsIcons[0] : Globals.StsIcons[1]; 
+                CVErrorCodes.cvSuccess) ? Globals.StsIcons[(int)Globals.StsIconsEnum.OK] : Globals.StsIcons[(int)Globals.StsIconsEnum.ERROR];
 
             m_statusBar.Panels[(int)StsPanels.LAST_ERROR].Text = Globals.LibWrapper.LastErrorString;
 
@@ -548,13 +548,13 @@ namespace VelteNia
         }
 
         /// <summary>
-        /// Icon 2 marks a transfer in progress and icon 3 marks idle.
+        /// The COMUNICATION_ON icon marks a transfer in progress and COMUNICATION_OFF marks idle.
         /// </summary>
         private void UpdateStatusBarComunication(bool tx_on) 
         {
             // Update the status bar on the COMUNICATION panel
             m_statusBar.Panels[(int)StsPanels.COMUNICATION].Icon = (tx_on) ? 
-                Globals.StsIcons[2] : Globals.StsIcons[3]; 
+                Globals.StsIcons[(int)Globals.StsIconsEnum.COMUNICATION_ON] : Globals.StsIcons[(int)Globals.StsIconsEnum.COMUNICATION_OFF];
         }
         #endregion
 
