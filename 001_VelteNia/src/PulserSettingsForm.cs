@@ -62,7 +62,7 @@ namespace VelteNia
 		private bool m_loaded;
 		private byte m_period;
 		private byte m_width;
-		private byte m_pulser_number;
+		private byte m_pulse_number;
 		private event UpdateStatusRequestEventHandler m_update_status_bar_request = null;
 
 		/// <summary>
@@ -525,25 +525,25 @@ namespace VelteNia
 		{
 			byte period=0;
 			byte width=0;
-			ObsaTo.Types.CVTimeUnits time_uint=ObsaTo.Types.CVTimeUnits.cvUnit25ns;
+			ObsaTo.Types.CVTimeUnits time_unit=ObsaTo.Types.CVTimeUnits.cvUnit25ns;
 			byte pulse_number=0;
             ObsaTo.Types.CVIOSources start_source = ObsaTo.Types.CVIOSources.cvInput0;
-            ObsaTo.Types.CVIOSources stop_sourcee = ObsaTo.Types.CVIOSources.cvInput0;
+            ObsaTo.Types.CVIOSources stop_source = ObsaTo.Types.CVIOSources.cvInput0;
 
 
             // The locals are initialised only because ref arguments must be definitely assigned;
             // the call overwrites them. If it throws, no field below changes.
-            Globals.LibWrapper.GetPulserConf(((PulserSelect)m_pulser_select_comboBox.SelectedItem).m_pulser_select, ref period, ref width, ref time_uint,
-                ref pulse_number, ref start_source, ref stop_sourcee);
+            Globals.LibWrapper.GetPulserConf(((PulserSelect)m_pulser_select_comboBox.SelectedItem).m_pulser_select, ref period, ref width, ref time_unit,
+                ref pulse_number, ref start_source, ref stop_source);
 
             m_period_textBox.Text = period.ToString();
 			m_width_textBox.Text=width.ToString();
 			m_pulse_number_textBox.Text = pulse_number.ToString();
 			// ComboBox matches SelectedItem by Equals, so these new objects select the existing
 			// item with the same value.
-			m_units_comboBox.SelectedItem = new TimeUnits(time_uint);
+			m_units_comboBox.SelectedItem = new TimeUnits(time_unit);
 			m_start_comboBox.SelectedItem = new IOSource(start_source);
-			m_stop_comboBox.SelectedItem = new IOSource(stop_sourcee);
+			m_stop_comboBox.SelectedItem = new IOSource(stop_source);
 			
 		}
 		#endregion //Update pulser settings
@@ -796,15 +796,15 @@ namespace VelteNia
 		/// <summary>
 		/// Convert m_pulse_number_textBox.Text to a byte
 		/// </summary>
-		private bool IsPulserNumberValid
+		private bool IsPulseNumberValid
 		{
 			get
 			{
 				try
 				{
 					// Same rule as the period: decimal 0 to 255 after trimming, stored in
-					// m_pulser_number.
-					m_pulser_number = Convert.ToByte(m_pulse_number_textBox.Text.Trim(), 10);
+					// m_pulse_number.
+					m_pulse_number = Convert.ToByte(m_pulse_number_textBox.Text.Trim(), 10);
 					return true;
 				}
 				catch
@@ -829,7 +829,7 @@ namespace VelteNia
 				m_period_textBox.Focus();
 				return;
 			}
-			if(!IsPulserNumberValid)
+			if(!IsPulseNumberValid)
 			{
 				MessageBox.Show(this, "Please insert a valid pulser number !", this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				m_pulse_number_textBox.Focus();
@@ -846,7 +846,7 @@ namespace VelteNia
 				// Validation failures return before this block, so the status bar is refreshed
 				// only when the board was actually written to.
 				Globals.LibWrapper.SetPulserConf(((PulserSelect)(m_pulser_select_comboBox.SelectedItem)).m_pulser_select, m_period, 
-					m_width, ((TimeUnits)(m_units_comboBox.SelectedItem)).m_time_units, m_pulser_number, ((IOSource)(m_start_comboBox.SelectedItem)).m_io_source, 
+					m_width, ((TimeUnits)(m_units_comboBox.SelectedItem)).m_time_units, m_pulse_number, ((IOSource)(m_start_comboBox.SelectedItem)).m_io_source, 
 					((IOSource)(m_stop_comboBox.SelectedItem)).m_io_source);
 			}
 			catch(ObsaTo.Exception.ObsaToDotNetWrapperException ex)
