@@ -169,9 +169,7 @@ namespace VelteNia
                 return false;
             }
             else {
-                CVIOSources eObj = ((IOSource)obj).m_io_source;
-                
-                return m_io_source == eObj;
+                return m_io_source == ((IOSource)obj).m_io_source;
             }
         }
 

@@ -440,11 +440,8 @@ namespace VelteNia
 
             try
             {
-                bool writeFlag = m_write_1_radioButton.Checked;
-                bool lword = m_lword_1_radioButton.Checked;
-                bool iack = m_iack_1_radioButton.Checked;
-
-                Globals.LibWrapper.SetLocationMonitor(m_address, (CVAddressModifier)m_address_mode_comboBox.SelectedItem, writeFlag, lword, iack);
+                Globals.LibWrapper.SetLocationMonitor(m_address, (CVAddressModifier)m_address_mode_comboBox.SelectedItem,
+                    m_write_1_radioButton.Checked, m_lword_1_radioButton.Checked, m_iack_1_radioButton.Checked);
             }
             catch (ObsaTo.Exception.ObsaToDotNetWrapperException cvee)
             {

@@ -500,8 +500,7 @@ namespace VelteNia
 				ObsaTo.Types.CVIOPolarity  ioPolarity  = (m_IO_polarity_dir_radioButton.Checked)?
 					ObsaTo.Types.CVIOPolarity.cvDirect: ObsaTo.Types.CVIOPolarity.cvInverted;
 
-				ObsaTo.Types.CVOutputSelect outputSelect = ((OutputSelect)(m_output_select_comboBox.SelectedItem)).m_output_select;
-				Globals.LibWrapper.SetOutputConf(outputSelect, ioPolarity, ledPolarity, 
+				Globals.LibWrapper.SetOutputConf(((OutputSelect)m_output_select_comboBox.SelectedItem).m_output_select, ioPolarity, ledPolarity, 
 					((IOSource)m_source_comboBox.SelectedItem).m_io_source);
 			}
 			catch(ObsaTo.Exception.ObsaToDotNetWrapperException pe)

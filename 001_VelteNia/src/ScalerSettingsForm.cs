@@ -699,8 +699,6 @@ namespace VelteNia
         #region Date acquisition
         private void m_timer_Tick(object sender, System.EventArgs e)
         {
-            UpdateStatusRequestEventArgs.RequestType status_change = 0;
-
             try
             {
                 // Stopping the timer first keeps ticks from piling up while the bus read runs. It
@@ -768,13 +766,11 @@ namespace VelteNia
             finally
             {
                 // Update mini status bar on the MDI parent form
-                status_change = (UpdateStatusRequestEventArgs.RequestType)
-                    (UpdateStatusRequestEventArgs.RequestType.LAST_ERROR |
+                OnUpdateStatusBarRequest(new UpdateStatusRequestEventArgs(
+                    UpdateStatusRequestEventArgs.RequestType.LAST_ERROR |
                     ((m_cycle_type == CycleType.NONE) ? 
                         UpdateStatusRequestEventArgs.RequestType.COMUNICATION_OFF : 
-                        UpdateStatusRequestEventArgs.RequestType.COMUNICATION_ON));
-
-                OnUpdateStatusBarRequest(new UpdateStatusRequestEventArgs(status_change));
+                        UpdateStatusRequestEventArgs.RequestType.COMUNICATION_ON)));
                 UpdateStatusBarLastError();
                 UpdateStatusBarComunication(!(m_cycle_type == CycleType.NONE));
             }

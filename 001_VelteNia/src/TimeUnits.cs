@@ -54,8 +54,7 @@ namespace VelteNia
                 return false;
             }
 
-            CVTimeUnits val = ((TimeUnits)obj).m_time_units;
-            if (m_time_units == val)
+            if (m_time_units == ((TimeUnits)obj).m_time_units)
             {
                 return true;
             }
