@@ -105,7 +105,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P0_MainWindowOpensTheBoardAndEachDialogModally()
+        public void MainWindowOpensTheBoardAndEachDialogModally()
         {
             Globals.LibWrapper.End();
             var main = Shown(new MainForm());
@@ -132,7 +132,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P0_DialogRequestsUpdateTheMainStatusBar()
+        public void DialogRequestsUpdateTheMainStatusBar()
         {
             Globals.LibWrapper.End();
             var main = Shown(new MainForm());
@@ -167,7 +167,7 @@ namespace VelteNia.Tests
             main.Close();
         }
         [Fact]
-        public void P1_DisplayShowsTheBusLines()
+        public void DisplayShowsTheBusLines()
         {
             const int GreenOn = 0, GreenOff = 1, RedOn = 2, RedOff = 3;
             Globals.LibWrapper.ADOCycle(0xA0, CVAddressModifier.cvA24_U_DATA);
@@ -193,7 +193,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P2_InputShowsAppliesAndReadsItsBit()
+        public void InputShowsAppliesAndReadsItsBit()
         {
             Globals.LibWrapper.SetInputConf(CVInputSelect.cvInput1, CVIOPolarity.cvInverted, CVLEDPolarity.cvActiveLow);
             Globals.LibWrapper.WriteRegister(CVRegisters.cvInputReg, 0x2);
@@ -221,7 +221,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P3_OutputShowsAppliesAndDrivesItsBit()
+        public void OutputShowsAppliesAndDrivesItsBit()
         {
             Globals.LibWrapper.SetOutputConf(CVOutputSelect.cvOutput2, CVIOPolarity.cvInverted, CVLEDPolarity.cvActiveLow, CVIOSources.cvMiscSignals);
             FromMainWindow("NIM O3...", dialog =>
@@ -255,7 +255,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P4_PulserShowsAppliesRoutesAndEnablesSoftwareControl()
+        public void PulserShowsAppliesRoutesAndEnablesSoftwareControl()
         {
             Globals.LibWrapper.SetPulserConf(CVPulserSelect.cvPulserB, 10, 5, CVTimeUnits.cvUnit410us, 3, CVIOSources.cvCoincidence, CVIOSources.cvInputSrc1);
             FromMainWindow("Pulser B...", dialog =>
@@ -290,7 +290,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P5_ScalerShowsAppliesReadsAndResets()
+        public void ScalerShowsAppliesReadsAndResets()
         {
             Globals.LibWrapper.SetScalerConf(100, true, CVIOSources.cvCoincidence, CVIOSources.cvManualSW, CVIOSources.cvInputSrc1);
             Globals.LibWrapper.SetOutputConf(CVOutputSelect.cvOutput4, CVIOPolarity.cvInverted, CVLEDPolarity.cvActiveHigh, CVIOSources.cvMiscSignals);
@@ -335,7 +335,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void P6_LocationMonitorShowsAndAppliesTheLmcRegister()
+        public void LocationMonitorShowsAndAppliesTheLmcRegister()
         {
             // At power-on the board holds a modifier that the dialog offers, so Apply has one.
             FromMainWindow("Location monitor...", dialog =>

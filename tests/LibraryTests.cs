@@ -35,7 +35,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L1_SessionOpensClosesAndReportsErrors()
+        public void SessionOpensClosesAndReportsErrors()
         {
             Assert.True(m_wrapper.Handle >= 0);
             Assert.Equal(CVErrorCodes.cvSuccess, m_wrapper.LastError);
@@ -56,7 +56,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L1_OnlyTheOneBoardOpensAndOnlyOnce()
+        public void OnlyTheOneBoardOpensAndOnlyOnce()
         {
             var other = new ObsaToDotNetWrapper();
             Assert.Equal(CVErrorCodes.cvAlreadyOpenError, Fails(() => other.Init(CVBoardTypes.cvV1718, 0, 0)));
@@ -68,7 +68,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L2_L9_AddressOnlyCyclesShowOnTheBusDisplay()
+        public void AddressOnlyCyclesShowOnTheBusDisplay()
         {
             var display = new CVDisplay();
             m_wrapper.ADOCycle(0x00A0, CVAddressModifier.cvA24_U_DATA);
@@ -88,7 +88,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L3_InterruptWaitTimesOut()
+        public void InterruptWaitTimesOut()
         {
             m_wrapper.IRQEnable(0, 0x7F);
             m_wrapper.IRQDisable(0, 0x01);
@@ -97,7 +97,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L4_RegistersAndLines()
+        public void RegistersAndLines()
         {
             uint data = 0;
             m_wrapper.WriteRegister(CVRegisters.cvInputReg, 0x3);
@@ -130,7 +130,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L5_Pulsers()
+        public void Pulsers()
         {
             m_wrapper.SetPulserConf(CVPulserSelect.cvPulserB, 200, 50, CVTimeUnits.cvUnit410us, 7, CVIOSources.cvInputSrc1, CVIOSources.cvManualSW);
             byte period = 0, width = 0, pulses = 0;
@@ -149,7 +149,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L6_Scaler()
+        public void Scaler()
         {
             short limit = 0;
             bool auto_reset = false;
@@ -175,7 +175,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L7_BusSettingsAndSystemReset()
+        public void BusSettingsAndSystemReset()
         {
             m_wrapper.SetArbiterType(CVArbiterTypes.cvRoundRobin);
             m_wrapper.SetRequesterType(CVRequesterTypes.cvDemand);
@@ -193,7 +193,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L8_LocationMonitorFillsTheLmcRegister()
+        public void LocationMonitorFillsTheLmcRegister()
         {
             uint lmc = 0;
             m_wrapper.SetLocationMonitor(0x1A00, CVAddressModifier.cvA24_U_DATA, true, false, true);
@@ -205,7 +205,7 @@ namespace VelteNia.Tests
         }
 
         [Fact]
-        public void L10_EraseFlashPage()
+        public void EraseFlashPage()
         {
             Assert.Equal(CVErrorCodes.cvSuccess, m_wrapper.EraseFlashPage(3));
             Assert.Equal(CVErrorCodes.cvInvalidParam, Fails(() => m_wrapper.EraseFlashPage(-2)));
